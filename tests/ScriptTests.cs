@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ScriptTests
+{
+    StringWriter output = new StringWriter();
+
+    public ScriptTests()
+    {
+        Console.SetOut(output);
+    }
+
+    [Fact]
+    public void MusicFadesInAndChangesTrack()
+    {
+        AudioTrackChooser music = Scene.Music(12, 12, 12);
+        music.currentTrack = AudioTrackChooser.TrackSelection.track3;
+        MonoBehaviour.Play(0, music);
+        Assert.True(music.MainAudioClip_Track2.loaded && music.MiscAudioClips_Track3[2].loaded);
+        Assert.NotEqual(AudioTrackChooser.TrackSelection.track3, music.currentTrack);
+        Assert.Contains("Main0 plays main", output.ToString());
+        MonoBehaviour.Play(2.5f, music);
+        Assert.Equal(0.5f, music.MainSources[0].volume, 0.01f);
+        MonoBehaviour.Play(10, music);
+        Assert.Contains("Fading out source 0\nFading in source 1\nMain1 plays main", output.ToString());
+        Assert.Equal(0, music.MainSources[0].volume);
+        Assert.Equal(1, music.MainSources[1].volume);
+    }
+
+    [Fact]
+    public void ClipShorterThanFadeTimeIsFollowedAfterOneSecond()
+    {
+        AudioTrackChooser music = Scene.Music(2, 2, 2);
+        MonoBehaviour.Play(0.9f, music);
+        Assert.DoesNotContain("Main1 plays", output.ToString());
+        MonoBehaviour.Play(0.2f, music);
+        Assert.Contains("Main1 plays", output.ToString());
+    }
+
+    [Fact]
+    public void AmbientClipOfCurrentTrackPlaysEvery15To44Seconds()
+    {
+        AudioTrackChooser music = Scene.Music(100, 100, 100);
+        MonoBehaviour.Play(14.9f, music);
+        Assert.DoesNotContain("Misc plays", output.ToString());
+        MonoBehaviour.Play(30.2f, music);
+        Assert.Contains($"Misc plays {music.currentTrack} ", output.ToString());
+    }
+
+    [Fact]
+    public void SphereSwaysAroundY()
+    {
+        SpinSphere sphere = new SpinSphere();
+        sphere.transform.eulerAngles = new Vector3(1, 0, 3);
+        MonoBehaviour.Play(3, sphere);
+        double t = Time.realtimeSinceStartupAsDouble;
+        Assert.Equal(2 * Math.PI * Math.Sin(Math.PI * t / 20), sphere.transform.eulerAngles.y, 0.001);
+        Assert.Equal(1, sphere.transform.eulerAngles.x);
+        Assert.Equal(3, sphere.transform.eulerAngles.z);
+    }
+}

@@ -23,7 +23,10 @@ public class ScriptTests
         Assert.Contains("Main0 plays main", output.ToString());
         MonoBehaviour.Play(2.5f, music);
         Assert.Equal(0.5f, music.MainSources[0].volume, 0.01f);
-        MonoBehaviour.Play(10, music);
+        MonoBehaviour.Play(4.6f, music);
+        Assert.InRange(music.MainSources[1].volume, 0.001f, 0.1f);
+        Assert.InRange(music.MainSources[0].volume, 0.9f, 0.999f);
+        MonoBehaviour.Play(5.4f, music);
         Assert.Contains("Fading out source 0\nFading in source 1\nMain1 plays main", output.ToString());
         Assert.Equal(0, music.MainSources[0].volume);
         Assert.Equal(1, music.MainSources[1].volume);

@@ -76,6 +76,7 @@ public class AudioTrackChooser : MonoBehaviour
             {
                 StartCoroutine(FadeOut(delay: 0.0f, curSource));
                 curSource = (curSource + 1) % 2;
+                MainSources[curSource].volume = 0.0f;
                 StartCoroutine(FadeIn(curSource));
             }
             else

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +17,14 @@ public class ScriptTests
     [Fact]
     public void MusicFadesInAndChangesTrack()
     {
-        AudioTrackChooser music = Scene.Music(12, 12, 12);
-        music.currentTrack = AudioTrackChooser.TrackSelection.track3;
-        MonoBehaviour.Play(0, music);
+        AudioTrackChooser music = null;
+        for (int i = 0; i < 40 && music?.currentTrack != AudioTrackChooser.TrackSelection.track1; i++)
+        {
+            music = Scene.Music(12, 12, 12);
+            MonoBehaviour.Play(0, music);
+        }
+        Assert.Equal(AudioTrackChooser.TrackSelection.track1, music.currentTrack);
         Assert.True(music.MainAudioClip_Track2.loaded && music.MiscAudioClips_Track3[2].loaded);
-        Assert.NotEqual(AudioTrackChooser.TrackSelection.track3, music.currentTrack);
         Assert.Contains("Main0 plays main", output.ToString());
         MonoBehaviour.Play(2.5f, music);
         Assert.Equal(0.5f, music.MainSources[0].volume, 0.01f);
@@ -40,6 +45,12 @@ public class ScriptTests
         Assert.DoesNotContain("Main1 plays", output.ToString());
         MonoBehaviour.Play(0.2f, music);
         Assert.Contains("Main1 plays", output.ToString());
+        MonoBehaviour.Play(60, music);
+        string[] tracks = Regex.Matches(output.ToString(), "plays main.").Select(match => match.Value).ToArray();
+        for (int i = 1; i < tracks.Length; i++)
+        {
+            Assert.NotEqual(tracks[i - 1], tracks[i]);
+        }
     }
 
     [Fact]
@@ -59,7 +70,7 @@ public class ScriptTests
         sphere.transform.eulerAngles = new Vector3(1, 0, 3);
         MonoBehaviour.Play(3, sphere);
         double t = Time.realtimeSinceStartupAsDouble;
-        Assert.Equal(2 * Math.PI * Math.Sin(Math.PI * t / 20), sphere.transform.eulerAngles.y, 0.001);
+        Assert.Equal(360 * Math.Sin(Math.PI * t / 20), sphere.transform.eulerAngles.y, 0.001);
         Assert.Equal(1, sphere.transform.eulerAngles.x);
         Assert.Equal(3, sphere.transform.eulerAngles.z);
     }

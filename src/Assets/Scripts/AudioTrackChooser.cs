@@ -57,14 +57,14 @@ public class AudioTrackChooser : MonoBehaviour
     private void PlayRandomTrack()
     {
         int temp = Random.Range(0, (int)TrackSelection.track3 + 1);
-        if (isFirstTrack)
+        if (!isFirstTrack)
         {
-            isFirstTrack = false;
             while ((TrackSelection)temp == currentTrack)
             {
                 temp = Random.Range(0, (int)TrackSelection.track3 + 1);
             }
         }
+        isFirstTrack = false;
         PlayTrack((TrackSelection)temp);
     }
 

@@ -12,7 +12,7 @@ public class SpinSphere : MonoBehaviour
     void Update()
     {
         transform.eulerAngles = new Vector3(transform.eulerAngles.x,
-            Mathf.PI*2 * Mathf.Sin(Mathf.PI*(float)Time.realtimeSinceStartupAsDouble/20),
+            360 * Mathf.Sin(Mathf.PI*(float)Time.realtimeSinceStartupAsDouble/20),
             transform.eulerAngles.z);
     }
 }

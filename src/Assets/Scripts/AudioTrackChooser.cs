@@ -56,16 +56,16 @@ public class AudioTrackChooser : MonoBehaviour
 
     private void PlayRandomTrack()
     {
-        int temp = Random.Range(0, (int)TrackSelection.track3 + 1);
+        int track = Random.Range(0, (int)TrackSelection.track3 + 1);
         if (!isFirstTrack)
         {
-            while ((TrackSelection)temp == currentTrack)
+            while ((TrackSelection)track == currentTrack)
             {
-                temp = Random.Range(0, (int)TrackSelection.track3 + 1);
+                track = Random.Range(0, (int)TrackSelection.track3 + 1);
             }
         }
         isFirstTrack = false;
-        PlayTrack((TrackSelection)temp);
+        PlayTrack((TrackSelection)track);
     }
 
     IEnumerator PlayMainTrackCoroutine()
@@ -94,8 +94,7 @@ public class AudioTrackChooser : MonoBehaviour
     {
         while (true)
         {
-            int temp = Random.Range(15, 45);
-            yield return new WaitForSeconds(temp);
+            yield return new WaitForSeconds(Random.Range(15, 45));
             switch (currentTrack)
             {
                 case TrackSelection.track1:
